@@ -43,8 +43,8 @@ public static class Scenes
 		Fill(Add<Settingspage>(Obj("Settingspage", canvas)));
 		var store = Add<Storepage>(Obj("Storepage", canvas));
 		Fill(store);
-		Add<Checkunlockbutton>(Obj("Unlockallbikes", store.gameObject))._Currentbuttonstatus = Checkunlockbutton.Buttonstats.unlockallbikes;
-		Add<Checkunlockbutton>(Obj("Unlockallchallenges", store.gameObject))._Currentbuttonstatus = Checkunlockbutton.Buttonstats.unlockallchallenges;
+		Add<Checkunlockbutton>(Obj("Unlockbikesbutton", store.gameObject))._Currentbuttonstatus = Checkunlockbutton.Buttonstats.unlockallbikes;
+		Add<Checkunlockbutton>(Obj("Unlockchallengesbutton", store.gameObject))._Currentbuttonstatus = Checkunlockbutton.Buttonstats.unlockallchallenges;
 		Fill(Add<Upgradepage>(Obj("Upgradepage", canvas)));
 		Fill(Add<Profilepage>(Obj("Profilepage", canvas)));
 		Add<AdManager>(Obj("AdManager"));
@@ -102,11 +102,11 @@ public static class Scenes
 	static UIcontrol.Missiondata Mission(int i) => new UIcontrol.Missiondata
 	{
 		Currentmissintype = (UIcontrol.Missiondata.Missiontype)(i % 5),
-		Missiontime = 60 + 10 * i,
+		Missiontime = 20 + 5 * i,
 		Cointargetvalue = 5 + 5 * i,
-		Distancevalue = 100 + 50 * i,
+		Distancevalue = 100 + 20 * i,
 		Overtakevalue = 1 + i / 5,
-		Checkpointdistance = 100 + 50 * i,
+		Checkpointdistance = 60 + 20 * i,
 		Noofstunts = 1 + i / 5,
 		Missionrewardvalue = 100 + 50 * i,
 	};

@@ -99,6 +99,10 @@ namespace UnityEngine
 		const int IgnoreRaycastLayer = 2;
 		static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
 
+		// The boxes where the last step left them, as rays see them; any change of objects renews it.
+		static List<BoxCollider> placed;
+		internal static void Changed() => placed = null;
+
 		static List<BoxCollider> Boxes() => Engine.Scene().Where(g => g.activeInHierarchy)
 			.SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled && !c.destroyed).ToList();
 
@@ -108,10 +112,14 @@ namespace UnityEngine
 			hitInfo = default;
 			Vector3 d = direction.normalized;
 			float best = maxDistance;
-			foreach (BoxCollider box in Boxes())
+			if (placed == null)
 			{
-				if ((layerMask & (1 << box.gameObject.layer)) == 0) continue;
-				box.Place();
+				placed = Boxes();
+				foreach (BoxCollider box in placed) box.Place();
+			}
+			foreach (BoxCollider box in placed)
+			{
+				if ((layerMask & (1 << box.gameObject.layer)) == 0 || box.destroyed || !box.enabled || !box.gameObject.activeInHierarchy) continue;
 				// Slab test in the box's own axes; a ray that starts inside the box does not hit it.
 				float tmin = 0, tmax = best;
 				Vector3 o = origin - box.C;
@@ -197,6 +205,7 @@ namespace UnityEngine
 					else if (movesB && !movesA) Push(rb, b, a, n);
 				}
 			touching = now;
+			placed = boxes;
 			foreach (Action e in events) e();
 		}
 
