@@ -75,6 +75,7 @@ public static class Scenes
 		ui.Nightfogcolor = new Color(0.05f, 0.05f, 0.15f);
 		ui.Directionlightcolor = new Color(0.3f, 0.3f, 0.5f);
 		Fill(ui);
+		ui.Boosterfillimg.fillAmount = 0;
 		foreach (GameObject g in new[] { ui.Pauseset, ui.Resumpageset, ui.Levelcompleteset, ui.Missionobj, ui.Missiontimerobj,
 			ui.Glasseffectimage, ui.Camerahelpobj, ui.Tiltcontrolbutton, ui.Arrowcontrolbutton, ui.Tiltcontrols, ui.Arrowkeycontrols,
 			ui.Countdownset, ui.Experttextobj, ui.Multiplayertextobj })

@@ -32,13 +32,14 @@ public sealed class Play : IDisposable
 		return Screen;
 	}
 
-	// Drives on as a player would: throttle held, and the video watched whenever the resume offer
-	// shows, until done or the time is up.
-	public bool DriveUntil(Func<bool> done, float seconds)
+	// Drives on as a player would: throttle held, tilting toward a lane when given one, and the
+	// video watched whenever the resume offer shows, until done or the time is up.
+	public bool DriveUntil(Func<bool> done, float seconds, Func<float> lane = null)
 	{
 		for (float t = 0; t < seconds && !done(); t += 0.5f)
 		{
 			if (UIcontrol.Obj.Resumpageset.activeSelf) Do("UIcontrol watchvideobuttonclicked");
+			if (lane != null) Input.acceleration = new Vector3((lane() - Gamecontrol.Obj.transform.position.x) / 6, 0, 0);
 			Do("UIcontrol Accelnow\nwait 0.5");
 		}
 		return done();
