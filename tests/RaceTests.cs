@@ -126,3 +126,176 @@ public class RaceTests
 		else Assert.True(Gamecontrol.Magnetpower);
 	}
 }
+
+public class RaceEventTests
+{
+	static UIcontrol Ui => UIcontrol.Obj;
+	static Gamecontrol Car => Gamecontrol.Obj;
+
+	[Fact]
+	public void Passing_a_car_shows_its_score_and_counts_it()
+	{
+		using var p = new Play(4);
+		p.Do(Play.FreeRide + "\nwait 5.5");
+		Assert.True(p.DriveUntil(() => Ui.Overtakenvehiclecount > 0, 30));
+		Assert.Contains(Ui.Scoretexts, t => t.gameObject.activeSelf && t.text.StartsWith("+"));
+		int score = int.Parse(Ui.Scoretexts.First(t => t.gameObject.activeSelf).text.Substring(1));
+		Assert.InRange(score, 3, 9);
+		Assert.Equal(score > 6, Ui.Experttextobj.activeSelf);
+		Assert.Contains(Ui.Experttext.text, Ui.Exclamatorytexts.Append(""));
+	}
+
+	[Fact]
+	public void A_ramp_throws_the_car_into_the_air_and_it_lands()
+	{
+		using var p = new Play(3);
+		p.Do(Play.FreeRide + "\nwait 5.5");
+		Assert.True(p.DriveUntil(() => Car.Carjumpanim.Triggers.Contains("Jump"), 40));
+		float booster = Car.Boostercount, top = 0;
+		for (int i = 0; i < 50; i++, p.Do("wait 0.02")) top = Mathf.Clamp(Car.transform.position.y, top, 10);
+		Assert.True(top > 3);
+		p.Do("wait 1");
+		Assert.True(Car.Boostercount >= booster + 10 || Car.Boostercount == 100);
+		Assert.Equal(0, Car.transform.position.y, 1);
+		Assert.Equal(0, Car._Bikerigidbody.velocity.y, 1);
+	}
+
+	[Fact]
+	public void A_crash_stops_the_race_and_offers_a_resume_by_video_with_a_shield_or_the_results()
+	{
+		using var p = new Play(1);
+		p.Do(Play.FreeRide + "\nwait 5.5");
+		Assert.True(p.DriveUntil(() => Gamecontrol.Gamestopnow, 40));
+		Vector3 at = Car.transform.position;
+		p.Do("wait 1.6");
+		Assert.True(Ui.Glasseffectimage.activeSelf);
+		Assert.False(Ui.Ingamecontrols.activeSelf);
+		p.Do("wait 0.5");
+		Assert.Contains("shown UIcontrol/Resumpageset", p.Screen);
+		Assert.Equal(at, Car.transform.position);
+		p.Do("UIcontrol watchvideobuttonclicked\nwait 4.9");
+		Assert.True(Gamecontrol.Gamestopnow);
+		p.Do("wait 0.2");
+		Assert.False(Gamecontrol.Gamestopnow);
+		Assert.True(Car.Shieldobj.activeSelf);
+		Assert.Equal(100, Car.Health);
+		p.Do("wait 3");
+		Assert.False(Car.Shieldobj.activeSelf);
+		Assert.True(p.DriveUntil(() => Gamecontrol.Gamestopnow, 40, () => 0));
+		p.Do("wait 2.1");
+		Assert.True(Ui.Resumpageset.activeSelf);
+		p.Do("wait 4.9");
+		Assert.Contains("shown UIcontrol/Levelcompleteset", p.Screen);
+		Assert.False(Ui.Resumpageset.activeSelf);
+	}
+
+	[Fact]
+	public void Pause_freezes_the_race_resume_goes_on_and_home_ends_it()
+	{
+		using var p = new Play();
+		p.Do(Play.FreeRide + "\nwait 6\nUIcontrol Showpauseset");
+		Assert.Contains("shown UIcontrol/Pauseset", p.Screen);
+		float z = Car.transform.position.z;
+		p.Do("wait 2");
+		Assert.Equal(z, Car.transform.position.z);
+		p.Do("UIcontrol Hidepauseset\nwait 1");
+		Assert.True(Car.transform.position.z > z + 30);
+		p.Do("UIcontrol Showpauseset\nUIcontrol Homeclicked");
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Gamecontrol.Gamestopnow);
+		Assert.True(Ui.Levelcompleteset.activeSelf);
+	}
+
+	[Fact]
+	public void Results_show_the_run_and_bank_the_coins_as_cash()
+	{
+		using var p = new Play(1);
+		Upgradepage.Addcash(100);
+		p.Do(Play.FreeRide + "\nwait 5.5\nkey F");
+		Assert.True(p.DriveUntil(() => Gamecontrol.Collectedcoins > 0 && Ui.Overtakenvehiclecount > 0, 40));
+		p.Do("UIcontrol Homeclicked");
+		int coins = Gamecontrol.Collectedcoins;
+		Assert.Contains($"Levelcompleteset/Collectedcoins: \"{coins}\"", p.Screen);
+		Assert.Contains($"Levelcompleteset/Travelleddistance: \"{Mathf.CeilToInt(Gamecontrol.Travelleddistance)}\"", p.Screen);
+		Assert.Contains($"Levelcompleteset/Overtakecounttext: \"{Ui.Overtakenvehiclecount}\"", p.Screen);
+		Assert.Contains($"Levelcompleteset/Totalcoins: \"{100 + coins}\"", p.Screen);
+		Assert.Equal(100 + coins, Upgradepage.CheckCash());
+		Assert.Contains("playing Resultsmusic", p.Screen);
+		Assert.Contains("scene Menu", p.Do("UIcontrol Nextbuttonclicked"));
+	}
+
+	[Fact]
+	public void Returning_to_the_menu_clears_the_race_statics()
+	{
+		using var p = new Play(1);
+		p.Do(Play.FreeRide + "\nwait 5.5\nkey F");
+		Assert.True(p.DriveUntil(() => Gamecontrol.Collectedcoins > 0, 40));
+		p.Do("UIcontrol Showpauseset\nUIcontrol Nextbuttonclicked");
+		Assert.Equal(0, Gamecontrol.Collectedcoins);
+		Assert.Equal(0, Gamecontrol.Travelleddistance);
+		Assert.False(Gamecontrol.Gamestopnow);
+		Assert.Equal(1, Time.timeScale);
+		p.Do("wait 1\nDaynightmodeselection Onewayclicked false\nwait 1.5\nUpgradepage Playbuttonclicked\nwait 5.5\nUIcontrol Accelnow\nwait 1");
+		Assert.True(Car.transform.position.z > 30);
+	}
+
+	[Fact]
+	public void Night_lights_the_car_sets_the_sky_fog_and_light_and_the_cars_night_objects()
+	{
+		using var p = new Play();
+		p.Do(Play.ToModes + "\nModeselectionpage ShowDayNightmodeselection\nDaynightmodeselection Onewayclicked true\nwait 1.5\nUpgradepage Playbuttonclicked\nwait 1");
+		Assert.True(Car.Sportlightobj.gameObject.activeSelf);
+		Assert.Same(Ui.Nightskybox, RenderSettings.skybox);
+		Assert.Equal(Ui.Nightfogcolor, RenderSettings.fogColor);
+		Assert.Equal(Ui.Nightcolor, RenderSettings.ambientLight);
+		Assert.Equal(Ui.Directionlightcolor, Ui.Directionlightref.color);
+		Assert.All(AIvehilcecontrol.Obj.Allvehilces, v => Assert.True(v.transform.GetChild(0).GetComponent<MovingAICar>().Nightmodeobj.activeSelf));
+		p.Do("UIcontrol Nextbuttonclicked\nwait 1\nDaynightmodeselection Onewayclicked false\nwait 1.5\nUpgradepage Playbuttonclicked\nwait 1");
+		Assert.False(Car.Sportlightobj.gameObject.activeSelf);
+		Assert.All(AIvehilcecontrol.Obj.Allvehilces, v => Assert.False(v.transform.GetChild(0).GetComponent<MovingAICar>().Nightmodeobj.activeSelf));
+	}
+
+	[Fact]
+	public void Keys_fill_the_booster_drift_turn_on_the_magnet_and_add_traffic()
+	{
+		using var p = new Play();
+		p.Do(Play.FreeRide + "\nwait 6\nkey LeftControl");
+		Assert.Equal(100, Car.Boostercount);
+		p.Do("key Q");
+		Assert.Contains("Leftdrift", Car.Carjumpanim.Triggers);
+		Assert.All(Car.Allwheelparticles, w => Assert.True(w.gameObject.activeSelf));
+		p.Do("key E");
+		Assert.Contains("Rightdrift", Car.Carjumpanim.Triggers);
+		p.Do("key F");
+		Assert.True(Gamecontrol.Magnetpower && Car.Magneteffect.activeSelf);
+		p.Do("wait 7");
+		Assert.False(Gamecontrol.Magnetpower || Car.Magneteffect.activeSelf);
+		float gap = AIvehilcecontrol.Obj.AIgeneratetime;
+		p.Do("key Space");
+		Assert.Equal(gap - 0.15f, AIvehilcecontrol.Obj.AIgeneratetime, 3);
+	}
+
+	[Fact]
+	public void Scene_helpers_scroll_pop_spin_aim_and_follow()
+	{
+		using var p = new Play();
+		var button = Play.Find("Playbutton").transform;
+		Assert.Equal(0, button.localScale.x);
+		p.Do("wait 1.1");
+		Assert.Equal(1, button.localScale.x, 2);
+		p.Do(Play.FreeRide + "\nwait 6\nUIcontrol Accelnow\nwait 1");
+		var arrow = Play.Find("Arrow").GetComponent<Renderer>().materials[0];
+		Assert.Equal(Time.time * 0.5f, arrow.mainTextureOffset.y == 0 ? arrow.mainTextureOffset.x : arrow.mainTextureOffset.y, 1);
+		var mirror = Play.Find("Mirror").transform;
+		Assert.Equal(0, Vector3.Distance(mirror.forward, new Vector3(0, 0.4f, 11).normalized), 2);
+		var shadow = Play.Find("Shadow").transform;
+		Assert.Equal(Car.transform.position.z, shadow.position.z, 1);
+		Assert.Equal(Quaternion.identity, shadow.rotation);
+		p.Do("key F");
+		Assert.True(p.DriveUntil(() => AIvehilcecontrol.Obj.Coinsets.Count > 0, 5));
+		var coin = AIvehilcecontrol.Obj.Coinsets[0].transform.GetChild(0);
+		float turn = coin.eulerAngles.y;
+		p.Do("wait 0.2");
+		Assert.Equal((turn + 10) % 360, coin.eulerAngles.y, 1);
+	}
+}
