@@ -177,7 +177,7 @@ public static class Scenes
 		body.layer = 12;
 		var rb = Add<Rigidbody>(body);
 		rb.mass = heavy ? 5000 : 1000;
-		Box(body, new Vector3(0, 1, 0), heavy ? new Vector3(2.4f, 3, 8) : new Vector3(2, 1.6f, 4.5f));
+		Box(body, new Vector3(0, heavy ? 1.5f : 0.8f, 0), heavy ? new Vector3(2.4f, 3, 8) : new Vector3(2, 1.6f, 4.5f));
 		var car = Add<MovingAICar>(body);
 		car.Bodyobj = body;
 		var trigger = Obj(heavy ? "ScoretriggerHeavy" : "Scoretrigger", body, new Vector3(0, 1, heavy ? 4 : 2.25f));

@@ -80,7 +80,9 @@ public class AIcontrol : MonoBehaviour
 
 	void Awake()
 	{
-
+		// The flags are static and outlive a scene reload, so a rider that was slowing down or
+		// boosting when the last race ended does not start the next one that way.
+		Leftlean = Rightlean = Deaccel = Boosterclicked = false;
 	}
 	
 	void Start()

@@ -167,10 +167,7 @@ namespace UnityEngine
 			{
 				Vector3 v = rb.velocity;
 				if (rb.useGravity) v += gravity * dt;
-				v *= Mathf.Clamp01(1 - rb.drag * dt);
-				if ((rb.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
-				if ((rb.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
-				if ((rb.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
+				v = Free(rb, v * Mathf.Clamp01(1 - rb.drag * dt));
 				rb.velocity = v;
 				rb.transform.position += v * dt;
 			}
@@ -211,14 +208,24 @@ namespace UnityEngine
 
 		static Collision Hit(BoxCollider other, Vector3 point) => new Collision { collider = other, contacts = new[] { new ContactPoint { point = point } } };
 
-		// Moves the body out along the least overlap and takes away its speed into the other box.
+		// Moves the body out along the least overlap, on the axes it may move along, and takes away
+		// its speed into the other box.
 		static void Push(Rigidbody body, BoxCollider own, BoxCollider other, Vector3 outward)
 		{
+			outward = Free(body, outward);
 			float depth = Penetration(own, other, out _);
 			body.transform.position += outward * depth;
 			own.Place();
 			float into = Vector3.Dot(body.velocity, outward);
 			if (into < 0) body.velocity -= outward * into;
+		}
+
+		static Vector3 Free(Rigidbody rb, Vector3 v)
+		{
+			if ((rb.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
+			if ((rb.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
+			if ((rb.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
+			return v;
 		}
 
 		// The message goes to the scripts on the collider's object and on its body's object.
