@@ -74,6 +74,26 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void Traffic_brakes_behind_another_car_and_drives_on_when_clear()
+	{
+		using var p = new Play();
+		p.Do(Play.FreeRide + "\nwait 6");
+		var cars = AIvehilcecontrol.Obj.Allvehilces.Select(v => v.transform.GetChild(0).GetComponent<MovingAICar>()).Where(c => c.Rampobj == null).Take(2).ToList();
+		Vector3 ahead = cars[0].transform.position;
+		float gap = cars[0].GetComponent<BoxCollider>().size.z / 2 + 2 + cars[1].Raycastobj.transform.localPosition.z;
+		cars[1].transform.position = ahead - new Vector3(0, 0, gap);
+		p.Do("wait 0.1");
+		Assert.True(cars[1].Isslowdown);
+		Assert.True(cars[1].Brakelights[0].enabled && cars[1].Brakelights[1].enabled);
+		p.Do("wait 0.5");
+		Assert.True(cars[0].transform.position.z - cars[1].transform.position.z > gap + 2);
+		cars[1].transform.position = ahead + new Vector3(0, 0, 100);
+		p.Do("wait 0.5");
+		Assert.False(cars[1].Isslowdown);
+		Assert.Equal(20, cars[1].GetComponent<Rigidbody>().velocity.z, 1);
+	}
+
+	[Fact]
 	public void Two_way_roads_send_cars_on_the_left_the_other_way()
 	{
 		using var p = new Play();
