@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation);
 		public static void Destroy(Object obj) => Engine.Destroy(obj);
-		public override string ToString() => name;
 	}
 
 	public sealed class GameObject : Object
@@ -26,7 +25,6 @@ namespace UnityEngine
 		public Transform transform { get; }
 		public string tag = "Untagged";
 		public int layer;
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;

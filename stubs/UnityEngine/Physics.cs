@@ -89,13 +89,12 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public float distance;
 		public Transform transform => collider ? collider.transform : null;
 	}
 
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 		const int IgnoreRaycastLayer = 2;
 		static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
 
@@ -136,7 +135,7 @@ namespace UnityEngine
 				if (hit && tmin > 0 && tmin < best)
 				{
 					best = tmin;
-					hitInfo = new RaycastHit { collider = box, distance = tmin };
+					hitInfo = new RaycastHit { collider = box };
 				}
 			}
 			return hitInfo.collider != null;
