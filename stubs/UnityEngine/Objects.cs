@@ -216,7 +216,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public Material[] sharedMaterials = { new Material("Default") };
+		readonly Material[] sharedMaterials = { new Material("Default") };
 		Material[] own;
 		// Each renderer gets its own copies of its materials on first use, as the engine gives.
 		public Material[] materials => own ??= sharedMaterials.Select(m => m.Copy()).ToArray();
