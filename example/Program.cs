@@ -57,10 +57,12 @@ public class Program
 				Engine.Frame();
 				break;
 			case "type":
-				Engine.Find(words[1]).GetComponent<InputField>().text = words.Length > 2 ? words[2] : "";
+				InputField field = Engine.Find(words[1])?.GetComponent<InputField>();
+				if (field == null) return "no input field " + words[1] + "\n";
+				field.text = words.Length > 2 ? words[2] : "";
 				break;
 			default:
-				string error = Click(words[0], words[1], words.Length > 2 ? words[2] : null);
+				string error = Click(words[0], words.Length > 1 ? words[1] : "", words.Length > 2 ? words[2] : null);
 				if (error != null) return error + "\n";
 				Engine.Frame();
 				break;
@@ -98,7 +100,8 @@ public class Program
 			seen.Clear();
 			text.AppendLine("scene " + scene);
 		}
-		foreach (GameObject g in Engine.Objects.Where(UnderCanvas))
+		var ui = Engine.Objects.Where(UnderCanvas).ToList();
+		foreach (GameObject g in ui)
 		{
 			bool on = g.activeInHierarchy, known = shown.TryGetValue(g, out bool was);
 			Transform parent = g.transform.parent;
@@ -106,8 +109,8 @@ public class Program
 			bool parentSteady = parent.name == "Canvas" || (shown.TryGetValue(parent.gameObject, out bool p) && p == parent.gameObject.activeInHierarchy);
 			if ((known ? was != on : on) && parentSteady) text.AppendLine((on ? "shown " : "hidden ") + Path(g));
 		}
-		foreach (GameObject g in Engine.Objects.Where(UnderCanvas)) shown[g] = g.activeInHierarchy;
-		foreach (GameObject g in Engine.Objects.Where(UnderCanvas))
+		foreach (GameObject g in ui) shown[g] = g.activeInHierarchy;
+		foreach (GameObject g in ui)
 			foreach (Component c in Visible(g))
 			{
 				string now = c switch
