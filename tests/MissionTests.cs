@@ -89,4 +89,15 @@ public class MissionTests
 		Assert.Equal(won, Gamecontrol.Collectedcoins >= Ui.Multiplayerrewardvalue);
 		Assert.Equal(Gamecontrol.Collectedcoins, Upgradepage.CheckCash());
 	}
+
+	[Fact]
+	public void A_rider_slowed_or_boosting_when_the_last_race_ended_starts_the_next_one_afresh()
+	{
+		using var p = new Play(12);
+		// What a race left behind when it ended during a hit and a boost.
+		AIcontrol.Deaccel = AIcontrol.Boosterclicked = true;
+		p.Do(Play.Multiplayer + "\nwait 8");
+		Assert.False(AIcontrol.Deaccel || AIcontrol.Boosterclicked);
+		Assert.True(AIcontrol.Obj.speed > 80);
+	}
 }
