@@ -182,7 +182,8 @@ namespace UnityEngine
 					Rigidbody ra = owners[a], rb = owners[b];
 					if ((ra == null && rb == null) || ra == rb) continue;
 					if ((a.C - b.C).magnitude > a.Radius + b.Radius) continue;
-					if (Penetration(a, b, out Vector3 n) <= 1e-4f) continue;
+					float depth = Penetration(a, b, out Vector3 n);
+					if (depth <= 1e-4f) continue;
 					now.Add((a, b));
 					bool first = !touching.Contains((a, b));
 					if (a.isTrigger || b.isTrigger)
@@ -197,8 +198,8 @@ namespace UnityEngine
 						Vector3 point = (a.C + b.C) / 2;
 						events.Add(() => { Send(a, "OnCollisionEnter", Hit(b, point)); Send(b, "OnCollisionEnter", Hit(a, point)); });
 					}
-					if (movesA && !movesB) Push(ra, a, b, -n);
-					else if (movesB && !movesA) Push(rb, b, a, n);
+					if (movesA && !movesB) Push(ra, a, -n, depth);
+					else if (movesB && !movesA) Push(rb, b, n, depth);
 				}
 			touching = now;
 			placed = boxes;
@@ -209,10 +210,9 @@ namespace UnityEngine
 
 		// Moves the body out along the least overlap, on the axes it may move along, and takes away
 		// its speed into the other box.
-		static void Push(Rigidbody body, BoxCollider own, BoxCollider other, Vector3 outward)
+		static void Push(Rigidbody body, BoxCollider own, Vector3 outward, float depth)
 		{
 			outward = Free(body, outward);
-			float depth = Penetration(own, other, out _);
 			body.transform.position += outward * depth;
 			own.Place();
 			float into = Vector3.Dot(body.velocity, outward);
