@@ -281,6 +281,8 @@ public class UIcontrol : MonoBehaviour
 		if(!Missioncompletednow){
 			Missioncompletednow=true;
 		}
+		// A second call finds the finish done and does nothing.
+		else return;
 		CancelInvoke("Showmissiontimer");
         MissionText.text = "MISSION COMPLETED!";
         Missionobj.SetActive(true);
@@ -303,6 +305,8 @@ public class UIcontrol : MonoBehaviour
 		if(!Missioncompletednow){
 			Missioncompletednow=true;
 		}
+		// A second call, such as both riders crossing the checkpoint, finds it done.
+		else return;
         MissionText.text = "CHALLENGE COMPLETED!";
         Missionobj.SetActive(true);
         Missiontimerobj.SetActive(false);
@@ -439,6 +443,8 @@ public class UIcontrol : MonoBehaviour
     }
     public void Showresultspage()
     {
+        // Home and a resume offer running out reach here with the mission timer still going.
+        CancelInvoke("Showmissiontimer");
         if (Menupage.Missionmode)
         {
             if (Challengefailed)

@@ -60,6 +60,8 @@ public class MissionTests
 	[Theory]
 	[InlineData(13, "YOU WON!")]
 	[InlineData(12, "YOU LOSE!")]
+	// The rider crosses first and the player right after: the race still ends and banks once.
+	[InlineData(75, "YOU LOSE!")]
 	public void Multiplayer_race_the_rider_drives_and_the_checkpoint_decides(int seed, string result)
 	{
 		using var p = new Play(seed);
@@ -72,9 +74,10 @@ public class MissionTests
 		Assert.True(AIcontrol.Travelleddistance > 10);
 		Assert.True(Ui.AIplayericon.transform.localPosition.x > 0 && Ui.Playericon.transform.localPosition.x > 0);
 		bool crashed = false, steered = false, boosted = false;
+		string screen = "";
 		for (int i = 0; i < 400 && !Ui.Levelcompleteset.activeSelf; i++)
 		{
-			p.Do("key LeftControl\nUIcontrol Accelnow\nUIcontrol BoosterClicked\nwait 0.5");
+			screen += p.Do("key LeftControl\nUIcontrol Accelnow\nUIcontrol BoosterClicked\nwait 0.5");
 			crashed |= Gamecontrol.Gamestopnow;
 			steered |= rider.transform.position.x != 3;
 			boosted |= AIcontrol.Boosterclicked;
@@ -88,6 +91,26 @@ public class MissionTests
 		Assert.Equal(result == "YOU WON!", won);
 		Assert.Equal(won, Gamecontrol.Collectedcoins >= Ui.Multiplayerrewardvalue);
 		Assert.Equal(Gamecontrol.Collectedcoins, Upgradepage.CheckCash());
+		int cash = Upgradepage.CheckCash();
+		screen += p.Do("wait 8");
+		Assert.Single(screen.Split("RunActions LC").Skip(1));
+		Assert.Equal(cash, Upgradepage.CheckCash());
+	}
+
+	[Fact]
+	public void A_challenge_left_by_home_stops_its_timer_and_banks_its_coins_once()
+	{
+		using var p = new Play(2);
+		p.Do(Play.Challenge(0));
+		Assert.True(p.DriveUntil(() => Gamecontrol.Collectedcoins > 0, 20));
+		p.Do("UIcontrol Showpauseset\nUIcontrol Homeclicked");
+		int coins = Gamecontrol.Collectedcoins;
+		string timer = Ui.Missiontimershowtext.text;
+		string screen = p.Do("wait 40");
+		Assert.Equal(timer, Ui.Missiontimershowtext.text);
+		Assert.DoesNotContain("RunActions PreLF", screen);
+		Assert.DoesNotContain("RunActions LC", screen);
+		Assert.Equal(coins, Upgradepage.CheckCash());
 	}
 
 	[Fact]
