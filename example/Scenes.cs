@@ -54,6 +54,10 @@ public static class Scenes
 
 	static void Game()
 	{
+		// The scene's own lighting, a day sky; UIcontrol turns it to night.
+		RenderSettings.ambientLight = new Color(0.8f, 0.8f, 0.8f);
+		RenderSettings.fogColor = new Color(0.75f, 0.85f, 0.95f);
+		RenderSettings.skybox = new Material("Daysky");
 		var loop = Add<Loopcontrol>(Obj("Loopcontrol"));
 		loop.Alltracks = Enumerable.Range(1, 3).Select(Track).ToArray();
 		Add<Createplayer>(Obj("Createplayer", null, new Vector3(0, 0, 0)));
@@ -187,12 +191,12 @@ public static class Scenes
 		car.Scoretriggerobj = trigger;
 		if (ramp)
 		{
-			// A ramp behind the car, 15 degrees up, wide enough to catch every lane near it.
+			// A ramp behind the car, 15 degrees up, as wide as the car.
 			var r = Obj("Ramp", body, new Vector3(0, -0.5f, -6.5f));
 			r.transform.localEulerAngles = new Vector3(-15, 0, 0);
 			r.tag = "Ramp";
 			Add<Rigidbody>(r).isKinematic = true;
-			Box(r, Vector3.zero, new Vector3(8, 2, 6));
+			Box(r, Vector3.zero, new Vector3(2, 2, 6));
 			car.Rampobj = r;
 		}
 		Fill(car, n == 16 ? new[] { "Rampobj" } : new[] { "Rampobj", "Siresound" });

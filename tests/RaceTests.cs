@@ -112,7 +112,9 @@ public class RaceTests
 	{
 		using var p = new Play(1);
 		p.Do(Play.FreeRide + "\nwait 5.5");
-		Assert.True(p.DriveUntil(() => Gamecontrol.Collectedcoins > 0, 30));
+		Assert.True(p.DriveUntil(() => Gamecontrol.Collectedcoins >= 5, 30));
+		// Each coin driven through is shrunk to nothing and counted once.
+		Assert.Equal(Engine.Objects.Count(g => g.CompareTag("Coin") && g.activeInHierarchy && g.transform.localScale.magnitude == 0), Gamecontrol.Collectedcoins);
 		Assert.Contains("Ingamecollectedcoins: \"", p.Screen);
 		Assert.Contains(Car.Coineffect, e => e.activeSelf);
 		int coins = Gamecontrol.Collectedcoins;
@@ -272,6 +274,7 @@ public class RaceEventTests
 		Assert.All(AIvehilcecontrol.Obj.Allvehilces, v => Assert.True(v.transform.GetChild(0).GetComponent<MovingAICar>().Nightmodeobj.activeSelf));
 		p.Do("UIcontrol Nextbuttonclicked\nwait 1\nDaynightmodeselection Onewayclicked false\nwait 1.5\nUpgradepage Playbuttonclicked\nwait 1");
 		Assert.False(Car.Sportlightobj.gameObject.activeSelf);
+		Assert.NotEqual(Ui.Nightcolor, RenderSettings.ambientLight);
 		Assert.All(AIvehilcecontrol.Obj.Allvehilces, v => Assert.False(v.transform.GetChild(0).GetComponent<MovingAICar>().Nightmodeobj.activeSelf));
 	}
 

@@ -58,9 +58,14 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
+		public Vector3 angularVelocity, centerOfMass;
 		public float mass = 1, drag, angularDrag = 0.05f;
-		public bool isKinematic, useGravity = true;
+		public bool useGravity = true;
+		// A kinematic body has no velocity: making one kinematic stops it, and speed given to it is dropped.
+		Vector3 speed;
+		bool kinematic;
+		public Vector3 velocity { get => speed; set { if (!kinematic) speed = value; } }
+		public bool isKinematic { get => kinematic; set { kinematic = value; if (value) Sleep(); } }
 		public RigidbodyConstraints constraints;
 		public RigidbodyInterpolation interpolation;
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
@@ -68,7 +73,7 @@ namespace UnityEngine
 		{
 			if (!isKinematic) velocity += force / mass * (mode == ForceMode.Impulse ? 1 : Engine.FixedStep);
 		}
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+		public void Sleep() { speed = Vector3.zero; angularVelocity = Vector3.zero; }
 	}
 
 	public struct ContactPoint
@@ -173,6 +178,8 @@ namespace UnityEngine
 			List<BoxCollider> boxes = Boxes();
 			var owners = boxes.ToDictionary(b => b, b => b.attachedRigidbody);
 			foreach (BoxCollider b in boxes) b.Place();
+			// A box scaled to nothing touches nothing.
+			boxes.RemoveAll(b => b.Radius == 0);
 			var now = new HashSet<(BoxCollider, BoxCollider)>();
 			var events = new List<Action>();
 			for (int i = 0; i < boxes.Count; i++)
