@@ -71,7 +71,7 @@ namespace UnityEngine
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (!isKinematic) velocity += force / mass * (mode == ForceMode.Impulse ? 1 : Engine.FixedStep);
+			velocity += force / mass * (mode == ForceMode.Impulse ? 1 : Engine.FixedStep);
 		}
 		public void Sleep() { speed = Vector3.zero; angularVelocity = Vector3.zero; }
 	}
