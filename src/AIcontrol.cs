@@ -14,10 +14,9 @@ public class AIcontrol : MonoBehaviour
 	public GameObject[] Coineffect;
 	public static AIcontrol Obj;
 	/// <summary>
-	/// These flags are static, so every rider with this script shares the same steering and speed
-	/// state.
+	/// Each rider keeps its own steering and speed state.
 	/// </summary>
-	public static bool Leftlean, Rightlean, Accel, Deaccel, Boosterclicked;
+	public bool Leftlean, Rightlean, Accel, Deaccel, Boosterclicked;
 	public GameObject Nitroeffect;
 	public AudioSource Bikesound,Nitrosound,Crashsound, Playervoicesource;
 	public AudioClip[] Crashsounds, Playervoiceclips;
@@ -58,7 +57,7 @@ public class AIcontrol : MonoBehaviour
 	float Initialpos;
 
 	Vector3 pos;
-	public static float Steerinput = 0;
+	public float Steerinput = 0;
 	Vector3 Wheelrot;
 	float Lastxpos;
 	bool Onlyonce;
@@ -80,9 +79,7 @@ public class AIcontrol : MonoBehaviour
 
 	void Awake()
 	{
-		// The flags are static and outlive a scene reload, so a rider that was slowing down or
-		// boosting when the last race ended does not start the next one that way.
-		Leftlean = Rightlean = Deaccel = Boosterclicked = false;
+
 	}
 	
 	void Start()
@@ -354,6 +351,7 @@ public class AIcontrol : MonoBehaviour
 			// extend it.
 			if(!Deaccel)
 			{
+				Accel=false;
 				Deaccel=true;
 				Invoke("Accelarateagain",2f);
 			}

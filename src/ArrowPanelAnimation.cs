@@ -23,8 +23,8 @@ public class ArrowPanelAnimation : MonoBehaviour
 			
 		// indexValue must be a valid material slot. The axis that is not scrolled is taken from
 		// the first material. front scrolls V and otherwise U. backward and ToLeft reverse the
-		// direction.
-		offset = Time.time * AnimationSpeed;
+		// direction. The offset wraps at 10, as a repeating texture shows the same there.
+		offset = Time.time * AnimationSpeed % 10;
 			if (front) 
 			{
 				if (backward)

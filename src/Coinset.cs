@@ -27,8 +27,9 @@ public class Coinset : MonoBehaviour {
 		if (Gamecontrol.Gamestopnow) {
 			_Coinsetrigidbody.isKinematic = true;
 		} else {
-			_Coinsetrigidbody.isKinematic = false;
 			if (Movenow) {
+				// A set left behind stays frozen until it is reset.
+				_Coinsetrigidbody.isKinematic = false;
 				_Coinsetrigidbody.velocity = Vector3.forward * 25.0f;
 				if (Gamecontrol.Magnetpower) {
 					for (int i = 0; i < Allcoins.Length; i++) {

@@ -349,8 +349,8 @@ public class Gamecontrol: MonoBehaviour {
         }
 
         // While boosting the Maxspeed cap is skipped, so the higher Boostermaxspeed set below can
-        // take effect.
-        if (!Boosterclicked)
+        // take effect. A held button with an empty bar is no boost.
+        if (!Boosterclicked || Boostercount <= 0)
         {
             speed = Mathf.Clamp(speed, 5, Maxspeed);
         }
@@ -365,12 +365,13 @@ public class Gamecontrol: MonoBehaviour {
 
         if (IsInAir)
         {
-            // In the air speed is held at no less than 60. That can exceed Maxspeed for the rest
-            // of the jump, because the clamp above has already run.
+            // In the air speed is held at no less than 60, even above Maxspeed; the clamp above
+            // has already run, so the forward velocity takes it here.
             if (speed < 60)
             {
                 speed = 60;
             }
+            Forcedir.z = speed;
             _Bikerigidbody.velocity = Forcedir;
         }
         // Lanes span x from -5 to 5 and height from 0 to 10. Touching either side sets
@@ -675,13 +676,12 @@ public class Gamecontrol: MonoBehaviour {
             }
             if (value > 6)
             {
-                // count rises only when this voice plays, so after the first time, count % 10 is
-                // never zero again and the line does not repeat.
+                // The voice plays on the first and then every tenth such overtake.
                 if (count % 10 == 0)
                 {
                     PlayplayerSolovoicenow(5);
-                    count++;
                 }
+                count++;
             }
         }
         if (col.transform.CompareTag("Coin"))

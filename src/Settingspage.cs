@@ -51,6 +51,8 @@ public class Settingspage : MonoBehaviour {
     }
     public void Settingsup()
     {
+        // A close still pending would hide the popup just opened.
+        CancelInvoke("Disablenow");
         this.gameObject.SetActive(true);
         Setanim.SetTrigger("Setin");
         CheckSoundStatus();

@@ -18,6 +18,8 @@ public class Storepage : MonoBehaviour {
 	}
 	public void Storeup()
     {
+        // A close still pending would hide the popup just opened.
+        CancelInvoke("Disablenow");
         this.gameObject.SetActive(true);
         Setanim.SetTrigger("Setin");
     }

@@ -443,8 +443,10 @@ public class UIcontrol : MonoBehaviour
     }
     public void Showresultspage()
     {
-        // Home and a resume offer running out reach here with the mission timer still going.
+        // Home and a resume offer running out reach here with the mission timer still going, and
+        // Home just after a crash with its resume offer still to come.
         CancelInvoke("Showmissiontimer");
+        CancelInvoke("Showresumepage");
         if (Menupage.Missionmode)
         {
             if (Challengefailed)

@@ -61,7 +61,7 @@ public class MissionTests
 	[InlineData(13, "YOU WON!")]
 	[InlineData(12, "YOU LOSE!")]
 	// The rider crosses first and the player right after: the race still ends and banks once.
-	[InlineData(75, "YOU LOSE!")]
+	[InlineData(70, "YOU LOSE!")]
 	public void Multiplayer_race_the_rider_drives_and_the_checkpoint_decides(int seed, string result)
 	{
 		using var p = new Play(seed);
@@ -80,7 +80,7 @@ public class MissionTests
 			screen += p.Do("key LeftControl\nUIcontrol Accelnow\nUIcontrol BoosterClicked\nwait 0.5");
 			crashed |= Gamecontrol.Gamestopnow;
 			steered |= rider.transform.position.x != 3;
-			boosted |= AIcontrol.Boosterclicked;
+			boosted |= rider.Boosterclicked;
 		}
 		Assert.True(crashed);
 		Assert.True(steered);
@@ -102,7 +102,8 @@ public class MissionTests
 	{
 		using var p = new Play(2);
 		p.Do(Play.Challenge(0));
-		Assert.True(p.DriveUntil(() => Gamecontrol.Collectedcoins > 0, 20));
+		// Home just after a crash, before its resume offer comes up.
+		Assert.True(p.DriveUntil(() => Gamecontrol.Collectedcoins > 0 && Gamecontrol.Gamestopnow, 20));
 		p.Do("UIcontrol Showpauseset\nUIcontrol Homeclicked");
 		int coins = Gamecontrol.Collectedcoins;
 		string timer = Ui.Missiontimershowtext.text;
@@ -114,13 +115,23 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void A_rider_slowed_or_boosting_when_the_last_race_ended_starts_the_next_one_afresh()
+	public void A_rider_slows_after_hitting_traffic_and_two_riders_keep_their_own_state()
 	{
 		using var p = new Play(12);
-		// What a race left behind when it ended during a hit and a boost.
-		AIcontrol.Deaccel = AIcontrol.Boosterclicked = true;
-		p.Do(Play.Multiplayer + "\nwait 8");
-		Assert.False(AIcontrol.Deaccel || AIcontrol.Boosterclicked);
-		Assert.True(AIcontrol.Obj.speed > 80);
+		p.Do(Play.Multiplayer);
+		var rider = AIcontrol.Obj;
+		var other = Object.Instantiate(rider.gameObject, new Vector3(-3, 0, 0), Quaternion.identity).GetComponent<AIcontrol>();
+		p.Do("wait 8");
+		var car = AIvehilcecontrol.Obj.Allvehilces.Select(v => v.transform.GetChild(0)).First();
+		car.position = rider.transform.position + new Vector3(0, 0, 3.5f);
+		float speed = rider.speed, otherspeed = other.speed;
+		p.Do("wait 1");
+		Assert.True(rider.Deaccel);
+		Assert.True(rider.speed < speed - 5);
+		Assert.True(other.speed >= otherspeed - 1);
+		p.Do("wait 1.5");
+		rider.Enablebooster();
+		p.Do("wait 2");
+		Assert.True(other.speed <= other.Maxspeed + 1);
 	}
 }

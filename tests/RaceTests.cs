@@ -32,7 +32,8 @@ public class RaceTests
 	public void Driving_by_buttons_and_tilt_within_the_road_edges_with_three_camera_views()
 	{
 		using var p = new Play();
-		p.Do(Play.FreeRide + "\nwait 5.5\nUIcontrol Accelnow\nwait 2");
+		// The booster button held with an empty bar gives no boost.
+		p.Do(Play.FreeRide + "\nwait 5.5\nUIcontrol Accelnow\nUIcontrol BoosterClicked\nwait 2");
 		Assert.Contains("Bikespeedtext: \"51\"", p.Screen);
 		Assert.Contains("Ingamedistancetravelled", p.Screen);
 		p.Do("UIcontrol ShowTitlcontrol\nUIcontrol Rightmove\nwait 2");
