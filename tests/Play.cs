@@ -46,7 +46,6 @@ public sealed class Play : IDisposable
 	}
 
 	public static GameObject Find(string name) => Engine.Find(name);
-	public static T Get<T>(string name) where T : class => Engine.Find(name).GetComponent<T>();
 
 	// Leaves a race the way the results page does, so the next run starts clean.
 	public void Dispose()
