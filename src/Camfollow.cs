@@ -92,7 +92,7 @@ public class Camfollow : MonoBehaviour {
 		Height = 6.0f;
 		Distance = 12.0f;
 		Fieldofview = 45;
-		_Camobj.fieldOfView = (float)Fieldofview;
+		_Camobj.fieldOfView = Fieldofview;
 		transform.eulerAngles = Vector3.zero;
 		rot = transform.eulerAngles;
 		rot.x = xrot;
@@ -105,7 +105,7 @@ public class Camfollow : MonoBehaviour {
 		Height = 7.0f;
 		Distance = 14.0f;
 		Fieldofview = 40;
-		_Camobj.fieldOfView = (float)Fieldofview;
+		_Camobj.fieldOfView = Fieldofview;
 		transform.eulerAngles = Vector3.zero;
 		rot = transform.eulerAngles;
 		rot.x = xrot;
@@ -119,7 +119,7 @@ public class Camfollow : MonoBehaviour {
 	void Camview3 () {
 		xrot = 4.5f;
 		Fieldofview = 40;
-		_Camobj.fieldOfView = (float)Fieldofview;
+		_Camobj.fieldOfView = Fieldofview;
 		rot.x = xrot;
 		transform.eulerAngles = rot;
 		transform.parent = Gamecontrolref.Fpsviewobj.transform;

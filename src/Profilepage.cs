@@ -32,7 +32,7 @@ public class Profilepage : MonoBehaviour {
         // A name needs at least four characters; shorter ones show the validation text instead.
         if (_Inputfieldref.text.Length > 3)
         {
-            PlayerPrefs.SetString(Upgradepage.Username, _Inputfieldref.text.ToString());
+            PlayerPrefs.SetString(Upgradepage.Username, _Inputfieldref.text);
             gameObject.SetActive(false);
         }
         else

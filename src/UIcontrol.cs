@@ -323,7 +323,7 @@ public class UIcontrol : MonoBehaviour
         }
         // Shows the balance before this run's coins are banked; Showresultspage rewrites it 0.5 s
         // later.
-        Totalcoins.text = "" + Upgradepage.CheckCash().ToString();
+        Totalcoins.text = Upgradepage.CheckCash().ToString();
     }
     IEnumerator Countdown()
     {      
@@ -477,7 +477,7 @@ public class UIcontrol : MonoBehaviour
             
             Overtakecounttext.text = Overtakenvehiclecount.ToString();
         Upgradepage.Addcash(Gamecontrol.Collectedcoins);
-        Totalcoins.text = "" + Upgradepage.CheckCash().ToString();
+        Totalcoins.text = Upgradepage.CheckCash().ToString();
         Playbgaudiosource.clip = Allclips[1];
         Playbgaudiosource.loop = false;
         Playbgaudiosource.Play();
