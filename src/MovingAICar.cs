@@ -86,11 +86,9 @@ public class MovingAICar : MonoBehaviour {
 		GetComponent<Rigidbody> ().drag = 0;
 
 		if (CarBodyMaterial.Length > 0 && CarBody != null && CarBody.GetComponent<Renderer> ()) {
-			Material mymatreial = CarBody.GetComponent<Renderer> ().material;
 			// Only the chosen material's texture is copied. Renderer.material is this renderer's
 			// own instance, so other cars keep their look.
-			mymatreial = CarBodyMaterial [Random.Range (0, CarBodyMaterial.Length)];
-			CarBody.GetComponent<Renderer> ().material.mainTexture = mymatreial.mainTexture;
+			CarBody.GetComponent<Renderer> ().material.mainTexture = CarBodyMaterial [Random.Range (0, CarBodyMaterial.Length)].mainTexture;
 		}
 
 		if (Thisaudio) {
@@ -142,9 +140,7 @@ public class MovingAICar : MonoBehaviour {
 	void Start () {
 
 		if (CarBodyMaterial.Length > 0 && CarBody != null && CarBody.GetComponent<Renderer> ()) {
-			Material mymatreial = CarBody.GetComponent<Renderer> ().material;
-			mymatreial = CarBodyMaterial [Random.Range (0, CarBodyMaterial.Length)];
-			CarBody.GetComponent<Renderer> ().material.mainTexture = mymatreial.mainTexture;
+			CarBody.GetComponent<Renderer> ().material.mainTexture = CarBodyMaterial [Random.Range (0, CarBodyMaterial.Length)].mainTexture;
 		}
 
 		Vector3 CenterOfMass = Myrigidbody.centerOfMass;
@@ -542,9 +538,7 @@ public class MovingAICar : MonoBehaviour {
 
 		if(CarBodyMaterial.Length>0 && CarBody!=null && CarBody.GetComponent<Renderer>())
 		{
-			Material mymatreial=CarBody.GetComponent<Renderer> ().material;
-			mymatreial=CarBodyMaterial[Random.Range(0,CarBodyMaterial.Length)];
-			CarBody.GetComponent<Renderer> ().material.mainTexture = mymatreial.mainTexture;
+			CarBody.GetComponent<Renderer> ().material.mainTexture = CarBodyMaterial[Random.Range(0,CarBodyMaterial.Length)].mainTexture;
 		}
 
 	}
