@@ -173,10 +173,9 @@ public class Gamecontrol: MonoBehaviour {
 
         if (Menupage.Missionmode)
         {
-            // Mission type 1 is the distance goal. Once reached, the shield and Dontcrashnow stay
-            // on for the rest of the run, and Missionfinished makes the finish screen appear only
-            // once.
-            if ((Travelleddistance >= _UIcontrolobj.Distancetarget)&&(_UIcontrolobj.Missiontype==1))
+            // Once the distance goal is reached, the shield and Dontcrashnow stay on for the rest
+            // of the run, and Missionfinished makes the finish screen appear only once.
+            if ((Travelleddistance >= _UIcontrolobj.Distancetarget)&&(_UIcontrolobj.Missiontype==(int)UIcontrol.Missiondata.Missiontype.Distance))
             {
                 Dontcrashnow = true;
                 Shieldobj.SetActive(true);
@@ -606,7 +605,7 @@ public class Gamecontrol: MonoBehaviour {
         Boostercount += 10;
         Boostercount = Mathf.Clamp(Boostercount, 0, 100);
         _UIcontrolobj.Boosterfillimg.fillAmount = Boostercount / 100;
-        if (_UIcontrolobj.Missiontype == 4)
+        if (_UIcontrolobj.Missiontype == (int)UIcontrol.Missiondata.Missiontype.Stunts)
         {
             if (Menupage.Missionmode)
             {
@@ -653,11 +652,11 @@ public class Gamecontrol: MonoBehaviour {
 
             if (Menupage.Missionmode)
             {
-                // Only overtakes of objects whose name contains "Heavy" count toward mission type
-                // 2.
+                // Only overtakes of objects whose name contains "Heavy" count toward the overtake
+                // mission.
                 if (col.transform.name.Contains("Heavy"))
                 {
-                    if (_UIcontrolobj.Missiontype == 2)
+                    if (_UIcontrolobj.Missiontype == (int)UIcontrol.Missiondata.Missiontype.Overtake)
                     {
                         _UIcontrolobj.OvertakeHeavyvehilcecount++;
                         if (_UIcontrolobj.OvertakeHeavyvehilcecount >= _UIcontrolobj.Overtakevehicletarget)
@@ -759,7 +758,7 @@ public class Gamecontrol: MonoBehaviour {
                 _UIcontrolobj.Collectedcoincount++;
                 if (_UIcontrolobj.Collectedcoincount >= _UIcontrolobj.Coinstarget)
                 {
-                    if (_UIcontrolobj.Missiontype == 0)
+                    if (_UIcontrolobj.Missiontype == (int)UIcontrol.Missiondata.Missiontype.Coins)
                     {
                         Dontcrashnow = true;
                         Shieldobj.SetActive(true);

@@ -199,19 +199,19 @@ public class UIcontrol : MonoBehaviour
         {
             Coinstarget = Allmissions[Missionnumber].Cointargetvalue;
             MissionText.text = "COLLECT " + Coinstarget + " COINS";
-            Missiontype = 0;
+            Missiontype = (int)Missiondata.Missiontype.Coins;
         }
         if (Allmissions[Missionnumber].Currentmissintype == Missiondata.Missiontype.Distance)
         {
             Distancetarget = Allmissions[Missionnumber].Distancevalue;
             MissionText.text = "TRAVEL " + Distancetarget + " DISTANCE";
-            Missiontype = 1;
+            Missiontype = (int)Missiondata.Missiontype.Distance;
         }
         if (Allmissions[Missionnumber].Currentmissintype == Missiondata.Missiontype.Overtake)
         {
             Overtakevehicletarget = Allmissions[Missionnumber].Overtakevalue;
             MissionText.text = "OVERTAKE " + Overtakevehicletarget + " HEAVY VEHICLES";
-            Missiontype = 2;
+            Missiontype = (int)Missiondata.Missiontype.Overtake;
         }
         if (Allmissions[Missionnumber].Currentmissintype == Missiondata.Missiontype.Checkpoint)
         {
@@ -223,13 +223,13 @@ public class UIcontrol : MonoBehaviour
             // current z.
             temp.z = Allmissions[Missionnumber].Checkpointdistance * 4+_playerref.transform.position.z;
             Checkpointobj.transform.position = temp;
-            Missiontype = 3;
+            Missiontype = (int)Missiondata.Missiontype.Checkpoint;
         }
         if (Allmissions[Missionnumber].Currentmissintype == Missiondata.Missiontype.Stunts)
         {
             Stuntstarget = Allmissions[Missionnumber].Noofstunts;
             MissionText.text = "PERFORM " + Stuntstarget + " STUNTS ";
-            Missiontype = 4;
+            Missiontype = (int)Missiondata.Missiontype.Stunts;
         }
 
         initialtimervalue = Missiontimervalue;
@@ -468,7 +468,7 @@ public class UIcontrol : MonoBehaviour
         // Rounded up, so 12.1 shows as 13.
         Travelleddistance.text = "" + Mathf.CeilToInt(Gamecontrol.Travelleddistance);
         // Overtake missions count heavy vehicles only; other modes show all overtakes.
-        if (Missiontype == 2)
+        if (Missiontype == (int)Missiondata.Missiontype.Overtake)
         {
             Overtakecounttext.text = OvertakeHeavyvehilcecount.ToString();
         }
